@@ -25,6 +25,10 @@ namespace WindowsFormsApplication1
         /// </summary>
         private byte[] accParam(int accType, int addr, int iLen, byte[] data)
         {
+            return accParam(myDev, accType, addr, iLen, data);
+        }
+        public static byte[] accParam(COMMON.RCVREC dev, int accType, int addr, int iLen, byte[] data)
+        {
             // The frame is 8 bytes plus the write data: bytes 0-1 are the header, then area,
             // length, a 2-byte address, the data, and 2 trailing bytes.
             int nLen = 0;
@@ -68,7 +72,7 @@ namespace WindowsFormsApplication1
             // example, a 4-byte write gives 2+4+4+2 = 12.
             idx += 2;
             cmd[1] = (byte)idx;
-            ret = COMMON.URTR.runCmdEx(cmd, ref myDev);
+            ret = COMMON.URTR.runCmdEx(cmd, ref dev);
             // A zero status at ret[3] means success. The payload starts at offset 7 and is
             // ret[1]-9 bytes long. Any other reply gives null, and callers treat null as a failed
             // transfer.
@@ -705,7 +709,7 @@ namespace WindowsFormsApplication1
             {
                 string sFilePath = objSave.FileName;
                 List<byte[]> listData = torxLoadHex(sFilePath);
-                showDeviceParms(1, listData[0]);
+                showDeviceParms(1, listData[1]);
                 updateAll |= 0x02;
             }
         }

@@ -332,7 +332,7 @@ namespace WindowsFormsApplication1
                     using (SQLiteCommand dCmd = new SQLiteCommand(sql, dConn))
                     {
                         dCmd.Parameters.Clear();
-                        dCmd.Parameters.AddWithValue("@DTime", wRec.dTime);
+                        dCmd.Parameters.AddWithValue("@Dtime", wRec.dTime);
                         dCmd.Parameters.AddWithValue("@TxfSq", wRec.tSQ);
                         dCmd.Parameters.AddWithValue("@Seqno", wRec.seqno);
                         dCmd.Parameters.AddWithValue("@RType", wRec.type);
