@@ -93,7 +93,7 @@ namespace WindowsFormsApplication1
         }
 
 
-        // check the response of one device, not thread safe
+        // check the response of one device; replies from several ports are handled on their own threads
         private void scanDevHandler(Object sender, SerialDataReceivedEventArgs e)
         {
             SerialPort sp = (SerialPort)sender;
@@ -147,12 +147,15 @@ namespace WindowsFormsApplication1
                 syncDateTime(sp);
                 // A port holds one entry: a reply at a later baud replaces the earlier one for
                 // that port instead of adding a duplicate.
-                RCVREC eRec = myDevs.Find(x => x.portName == devInfo.portName);
-                if (eRec != null)
+                lock (myDevs)
                 {
-                    myDevs.Remove(eRec);
+                    RCVREC eRec = myDevs.Find(x => x.portName == devInfo.portName);
+                    if (eRec != null)
+                    {
+                        myDevs.Remove(eRec);
+                    }
+                    myDevs.Add(devInfo);
                 }
-                myDevs.Add(devInfo);
                 long ticks = DateTime.Now.Ticks;
                 Console.WriteLine("device found: {0} {1}, time:{2}", sp.PortName, sp.BaudRate, ticks / 10000);
             }
