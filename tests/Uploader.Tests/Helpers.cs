@@ -15,13 +15,14 @@ namespace Uploader.Tests
 {
     static class Ui
     {
-        // A fresh HOME for the history file and the registry, set before either is first used.
-        public static readonly string Home = Path.Combine(Path.GetTempPath(), "uploader-tests-" + Guid.NewGuid().ToString("N"));
+        // The test settings give the test host a HOME of its own; each run starts it empty.
+        public static readonly string Home = Environment.GetEnvironmentVariable("HOME");
 
         static Ui()
         {
+            Assert.EndsWith("uploader-tests-home", Home);
+            if (Directory.Exists(Home)) Directory.Delete(Home, true);
             Directory.CreateDirectory(Home);
-            Environment.SetEnvironmentVariable("HOME", Home);
         }
 
         public static void Init() { }
