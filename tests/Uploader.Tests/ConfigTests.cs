@@ -15,17 +15,23 @@ namespace Uploader.Tests
         public ConfigTests() { Ui.Init(); }
 
         [Fact]
-        public void SavedIhxFileLoadsBothAreasBack()
+        public void SavedIhxFileLoadsBackIntoEachGrid()
         {
             fConfig cfg = new fConfig(null);
             cfg.Show();
-            Ui.Call(cfg, "showDeviceParms", 0, Enumerable.Range(0, 101).Select(i => (byte)(i * 7 + 1)).ToArray());
-            Ui.Call(cfg, "showDeviceParms", 1, Enumerable.Range(0, 128).Select(i => (byte)(i * 3 + 5)).ToArray());
-            List<byte[]> areas = new List<byte[]> { (byte[])Ui.Call(cfg, "paramsToBytesArray", 0, false), (byte[])Ui.Call(cfg, "paramsToBytesArray", 1, false) };
+            byte[] fix = Enumerable.Range(0, 101).Select(i => (byte)(i * 7 + 1)).ToArray();
+            byte[] var = Enumerable.Range(0, 128).Select(i => (byte)(i * 3 + 5)).ToArray();
+            Ui.Call(cfg, "showDeviceParms", 0, fix);
+            Ui.Call(cfg, "showDeviceParms", 1, var);
             string file = Path.Combine(Ui.Home, "areas.ihx");
-            Ui.Call(cfg, "torxSaveHex", file, areas);
-            List<byte[]> back = (List<byte[]>)Ui.Call(cfg, "torxLoadHex", file);
-            Assert.Equal(areas, back);
+            Ui.Answering(() => Ui.Click(cfg, "btnSaveFile_Click"), file);
+            Ui.Call(cfg, "showDeviceParms", 0, new byte[101]);
+            Ui.Call(cfg, "showDeviceParms", 1, new byte[128]);
+            Ui.Answering(() => Ui.Click(cfg, "btnLoadFix_Click"), file);
+            Ui.Answering(() => Ui.Click(cfg, "btnLoadVar_Click"), file);
+            Assert.Equal(fix, (byte[])Ui.Call(cfg, "paramsToBytesArray", 0, false));
+            Assert.Equal(var, (byte[])Ui.Call(cfg, "paramsToBytesArray", 1, false));
+            Assert.Equal(3, cfg.updateAll);
             cfg.Close();
         }
 
@@ -127,7 +133,7 @@ namespace Uploader.Tests
             string txt = Path.Combine(Ui.Home, "gen.txt");
             File.WriteAllText(txt, "@4400\n31 40 00 44 B2 40 80 5A\n5C 01\n@FFFE\n00 44\nq\n");
             fConfig cfg = new fConfig(null);
-            Ui.Call(cfg, "genEncFW", txt, (byte)0x10);
+            Ui.Answering(() => Ui.Click(cfg, "btnFWUPG_Click"), txt);
             string[] lines = File.ReadAllLines(Path.ChangeExtension(txt, "fw"));
             List<byte[]> frames = new List<byte[]>();
             foreach (string l in lines)

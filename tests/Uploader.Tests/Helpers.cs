@@ -72,17 +72,27 @@ namespace Uploader.Tests
             Call(form, handler, form, EventArgs.Empty);
         }
 
-        // Runs action, closing each message box it shows; returns their texts.
-        public static List<string> Answering(Action action)
+        // Runs action, answering each message box it shows with answer and each file dialog
+        // with file; returns the message boxes' texts.
+        public static List<string> Answering(Action action, string file = null, DialogResult answer = DialogResult.OK)
         {
             List<string> texts = new List<string>();
             System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 100 };
             t.Tick += (s, e) =>
             {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    texts.Add(Get<string>(f, "msgbox_text"));
-                    f.Close();
+                    if (f.GetType().Name == "MessageBoxForm")
+                    {
+                        texts.Add(Get<string>(f, "msgbox_text"));
+                        f.DialogResult = answer;
+                    }
+                    else if (f.GetType().Name == "DialogForm" && Get<CommonDialog>(f, "owner") is FileDialog)
+                    {
+                        FileDialog d = (FileDialog)Get<CommonDialog>(f, "owner");
+                        Get<ComboBox>(d, "fileNameComboBox").Text = file;
+                        Get<Button>(d, "openSaveButton").PerformClick();
+                    }
                 }
             };
             t.Start();
