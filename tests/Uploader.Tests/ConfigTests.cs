@@ -98,6 +98,25 @@ namespace Uploader.Tests
         }
 
         [Fact]
+        public void AfterAFileLoadWriteSendsWholeAreas()
+        {
+            using (Wrench w = new Wrench(40, 40))
+            {
+                fConfig cfg = new fConfig(w.Dev);
+                cfg.Show();
+                Ui.Click(cfg, "btnReadDevice_Click");
+                string file = Path.Combine(Ui.Home, "device40.ihx");
+                Ui.Answering(() => Ui.Click(cfg, "btnSaveFile_Click"), file);
+                Ui.Answering(() => Ui.Click(cfg, "btnLoadFile_Click"), file);
+                Assert.Empty(Ui.Answering(() => Ui.Click(cfg, "btnWriteDevice_Click")));
+                Assert.Equal(new[] { "fixed write @0", "fixed write @64", "variable write @0", "variable write @64" },
+                    w.Lines.Where(l => l.Contains("write")).Select(l => l.Substring(0, l.IndexOf(':'))).ToArray());
+                Assert.Equal(0, cfg.updateAll);
+                cfg.Close();
+            }
+        }
+
+        [Fact]
         public void AWriteWhoseEchoDiffersIsReported()
         {
             // Answers every parameter access with zeros, whatever was written.
