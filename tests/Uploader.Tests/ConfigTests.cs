@@ -58,6 +58,15 @@ namespace Uploader.Tests
             return g.Rows.Cast<DataGridViewRow>().First(r => desc.Equals(r.Cells[4].Value));
         }
 
+        // Types a value into the variable grid as a user would.
+        static void EditVar(fConfig cfg, string desc, string value)
+        {
+            DataGridView var = Ui.Get<DataGridView>(cfg, "dgvVar");
+            DataGridViewRow row = Row(var, desc);
+            row.Cells[3].Value = value;
+            Ui.Call(cfg, "dgvVar_CellEndEdit", var, new DataGridViewCellEventArgs(3, row.Index));
+        }
+
         [Fact]
         public void ReadFillsBothGridsWithTheTablesTheVersionPicks()
         {
@@ -85,10 +94,7 @@ namespace Uploader.Tests
                 fConfig cfg = new fConfig(w.Dev);
                 cfg.Show();
                 Ui.Click(cfg, "btnReadDevice_Click");
-                DataGridView var = Ui.Get<DataGridView>(cfg, "dgvVar");
-                DataGridViewRow row = Row(var, "自動關機時間(秒)");
-                row.Cells[3].Value = "600";
-                Ui.Call(cfg, "dgvVar_CellEndEdit", var, new DataGridViewCellEventArgs(3, row.Index));
+                EditVar(cfg, "自動關機時間(秒)", "600");
                 Ui.Click(cfg, "btnWriteDevice_Click");
                 Assert.Equal(new[] { "variable write @20: 00 00 -> 58 02" }, w.Lines.Where(l => l.Contains("write")).ToArray());
                 Ui.Click(cfg, "btnSetEngineer_Click");
@@ -137,10 +143,7 @@ namespace Uploader.Tests
                 fConfig cfg = new fConfig(new RCVREC { portName = "/dev/ttyUSB44", baud = 115200, id = 44, rotKey = 44 });
                 cfg.Show();
                 Ui.Call(cfg, "showDeviceParms", 1, new byte[128]);
-                DataGridView var = Ui.Get<DataGridView>(cfg, "dgvVar");
-                DataGridViewRow row = Row(var, "自動關機時間(秒)");
-                row.Cells[3].Value = "600";
-                Ui.Call(cfg, "dgvVar_CellEndEdit", var, new DataGridViewCellEventArgs(3, row.Index));
+                EditVar(cfg, "自動關機時間(秒)", "600");
                 Assert.Equal(new[] { "Write EEPROM Error!" }, Ui.Answering(() => Ui.Call(cfg, "writeParametersDiff", 1)));
                 cfg.Close();
             }

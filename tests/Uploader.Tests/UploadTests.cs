@@ -78,8 +78,8 @@ namespace Uploader.Tests
                 chart.Show();
                 w.WaitFor("new records follow");
                 w.Send("0 0 2 5000 5150 50 50");
-                Assert.True(Ui.Until(() => Ui.Get<List<xWrenchRec>>(chart, "points").Count == 1), "points " + string.Join("\n", w.Lines));
-                Assert.True(Ui.Until(() => Rows(32).Count == 1), "rows " + CMM.histDB);
+                Assert.True(Ui.Until(() => Ui.Get<List<xWrenchRec>>(chart, "points").Count == 1));
+                Assert.True(Ui.Until(() => Rows(32).Count == 1));
                 chart.Close();
                 w.WaitFor("control 0x00");
                 main.Close();
