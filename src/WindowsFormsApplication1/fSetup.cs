@@ -25,8 +25,8 @@ namespace WindowsFormsApplication1
         {
             InitializeComponent();
             xDev = rDev;
-            for (int i = 0; i < 6; i++) cbMode.Items.Add(CMM.getMode(i));
-            for (int i = 0; i < 4; i++) cbUnit.Items.Add(CMM.getUnitStr(i));
+            foreach (int m in Enum.GetValues(typeof(SMODE))) cbMode.Items.Add(CMM.getMode(m));
+            for (int u = SUNIT.NM; u <= SUNIT.KGCM; u++) cbUnit.Items.Add(CMM.getUnitStr(u));
         }
 
         private void fSetup_Load(object sender, EventArgs e)
@@ -98,8 +98,8 @@ namespace WindowsFormsApplication1
             int t = off(i, 0);
             int target = varNew[t] | varNew[t + 1] << 8 | varNew[t + 2] << 16;
             byte mu = varNew[off(i, 1)];
-            cbMode.SelectedIndex = Math.Min(mu >> 4, 5);
-            shownUnit = Math.Min(mu & 0x0F, 3);
+            cbMode.SelectedIndex = Math.Min(mu >> 4, (int)SMODE.QC);
+            shownUnit = Math.Min(mu & 0x0F, SUNIT.KGCM);
             cbUnit.SelectedIndex = shownUnit;
             tbTarget.Text = (target / Math.Pow(10, fp)).ToString(CMM.getFixFormat(fp), inv);
             tbUpper.Text = (varNew[off(i, 2)] / 10.0).ToString("0.0", inv);

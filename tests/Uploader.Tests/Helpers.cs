@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using COMMON;
@@ -156,6 +157,8 @@ namespace Uploader.Tests
     // respond gets each chunk the program writes and returns the bytes to answer with.
     class FakePort : IDisposable
     {
+        [DllImport("libc")] static extern int kill(int pid, int sig);
+
         readonly Process socat;
         readonly FileStream end;
 
@@ -187,7 +190,7 @@ namespace Uploader.Tests
 
         public void Dispose()
         {
-            Process.Start("kill", socat.Id.ToString()).WaitForExit();
+            kill(socat.Id, 15);
             socat.WaitForExit(3000);
         }
     }
