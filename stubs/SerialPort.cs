@@ -108,14 +108,12 @@ namespace System.IO.Ports
         public void Write(byte[] buffer, int offset, int count)
         {
             if (!IsOpen) throw new InvalidOperationException("Port is closed");
-            byte[] tmp = new byte[count];
-            Array.Copy(buffer, offset, tmp, 0, count);
             int done = 0;
             while (done < count)
             {
                 if (!Wait(POLLOUT, WriteTimeout)) throw new TimeoutException();
                 byte[] rest = new byte[count - done];
-                Array.Copy(tmp, done, rest, 0, rest.Length);
+                Array.Copy(buffer, offset + done, rest, 0, rest.Length);
                 int n = (int)write(fd, rest, (IntPtr)rest.Length);
                 if (n < 0) throw new IOException(string.Format("Write failed (errno {0})", Marshal.GetLastWin32Error()));
                 done += n;

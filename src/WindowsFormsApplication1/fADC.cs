@@ -41,12 +41,8 @@ namespace WindowsFormsApplication1
 
         private void btnRead_Click(object sender, EventArgs e)
         {
-            byte[] cmd = new byte[8];
-            cmd[1] = 6;
-            cmd[2] = CMD.ENGINEER;
-            cmd[3] = ENG.GETADC;
-            byte[] ret = URTR.runCmdEx(cmd, ref xDev);
-            if (ret == null || ret[3] != 0 || ret[4] != ENG.GETADC)
+            byte[] ret = fConfig.engCmd(xDev, ENG.GETADC);
+            if (ret == null)
             {
                 MessageBox.Show("Read ADC Error!");
                 return;

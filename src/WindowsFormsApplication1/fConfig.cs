@@ -87,6 +87,19 @@ namespace WindowsFormsApplication1
             }
         }
         /// <summary>
+        /// Sends engineer command 81 with sub-code sub and returns the reply, or null unless the
+        /// wrench answers with status 0 and the same sub-code.
+        /// </summary>
+        public static byte[] engCmd(COMMON.RCVREC dev, byte sub)
+        {
+            byte[] cmd = new byte[8];
+            cmd[1] = 6;
+            cmd[2] = COMMON.CMD.ENGINEER;
+            cmd[3] = sub;
+            byte[] ret = COMMON.URTR.runCmdEx(cmd, ref dev);
+            return (ret != null && ret[3] == 0 && ret[4] == sub) ? ret : null;
+        }
+        /// <summary>
         /// Fills one grid from a raw area image. Each entry holds sz bytes at startOff, and the
         /// table ends at the first entry with sz 0. Bytes past the end of data read as 0.
         /// </summary>

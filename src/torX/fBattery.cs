@@ -25,12 +25,8 @@ namespace torX
                 return;
             }
             gbRoot.Text = String.Format("Device ID:{0} ({1})", xDev.id, xDev.portName);
-            byte[] cmd = new byte[8];
-            cmd[1] = 6;
-            cmd[2] = CMD.ENGINEER;
-            cmd[3] = ENG.GETBAT;
-            byte[] ret = URTR.runCmdEx(cmd, ref xDev);
-            if (ret == null || ret[3] != 0 || ret[4] != ENG.GETBAT)
+            byte[] ret = WindowsFormsApplication1.fConfig.engCmd(xDev, ENG.GETBAT);
+            if (ret == null)
                 lblVolt.Text = "Read Battery Error!";
             else
                 lblVolt.Text = string.Format("{0:0.00} V", (ret[5] + (ret[6] << 8)) / 1000.0);
