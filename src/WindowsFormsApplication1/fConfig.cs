@@ -525,13 +525,13 @@ namespace WindowsFormsApplication1
         }
         /// <summary>
         /// Splits the records back into images by address. A jump of 0x8000 or more from the
-        /// current base starts a new image, and so does a jump of 0x100 or more. Each image is
-        /// copied from the shared 256-byte buffer, so it must fit in 256 bytes.
+        /// current base starts a new image, as torxSaveHex places them. Each image is copied from
+        /// the shared 0x8000-byte buffer.
         /// </summary>
         private List<byte[]> torxLoadHex(string fileName)
         {
             List<byte[]> ret = new List<byte[]>();
-            byte[] d = new byte[256];
+            byte[] d = new byte[0x8000];
             int idxPrevBase = 0;
             iHex.IntelHex ih = new iHex.IntelHex();
             System.IO.StreamReader sr = new System.IO.StreamReader(fileName);
@@ -559,18 +559,6 @@ namespace WindowsFormsApplication1
                         // added after the loop only when more data came after the last split.
                         lastPutData = maxLen;
                         idxPrevBase += 0x8000;
-                    }
-                    else if (idxCur - idxPrevBase >= 0x100)
-                    {
-                        if (curLen > 0)
-                        {
-                            // need to save data
-                            byte[] rd = new byte[curLen];
-                            Array.Copy(d, 0, rd, 0, curLen);
-                            ret.Add(rd);
-                        }
-                        lastPutData = maxLen;
-                        idxPrevBase += 0x100;
                     }
                     if (s.type == 0)
                     {

@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using COMMON;
 using iHex;
+using PARAMS;
 using WindowsFormsApplication1;
 using Xunit;
 
@@ -17,16 +19,22 @@ namespace Uploader.Tests
         [Fact]
         public void SavedIhxFileLoadsBackIntoEachGrid()
         {
-            fConfig cfg = new fConfig(null);
+            // The 0x0101 tables: a 106-byte fixed and a 270-byte variable area.
+            fConfig cfg = new fConfig(null) { fixP = PAR.fix0101, varP = PAR.var0101 };
+            typeof(fConfig).GetField("PAVer", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(cfg, (ushort)0x0101);
             cfg.Show();
-            byte[] fix = Enumerable.Range(0, 101).Select(i => (byte)(i * 7 + 1)).ToArray();
-            byte[] var = Enumerable.Range(0, 128).Select(i => (byte)(i * 3 + 5)).ToArray();
+            byte[] fix = Enumerable.Range(0, 106).Select(i => (byte)(i * 7 + 1)).ToArray();
+            byte[] var = Enumerable.Range(0, 270).Select(i => (byte)(i * 3 + 5)).ToArray();
             Ui.Call(cfg, "showDeviceParms", 0, fix);
             Ui.Call(cfg, "showDeviceParms", 1, var);
+            // Bytes that no table entry holds read back as 0.
+            fix = (byte[])Ui.Call(cfg, "paramsToBytesArray", 0, false);
+            var = (byte[])Ui.Call(cfg, "paramsToBytesArray", 1, false);
+            Assert.Equal(new[] { 106, 270 }, new[] { fix.Length, var.Length });
             string file = Path.Combine(Ui.Home, "areas.ihx");
             Ui.Answering(() => Ui.Click(cfg, "btnSaveFile_Click"), file);
-            Ui.Call(cfg, "showDeviceParms", 0, new byte[101]);
-            Ui.Call(cfg, "showDeviceParms", 1, new byte[128]);
+            Ui.Call(cfg, "showDeviceParms", 0, new byte[106]);
+            Ui.Call(cfg, "showDeviceParms", 1, new byte[270]);
             Ui.Answering(() => Ui.Click(cfg, "btnLoadFix_Click"), file);
             Ui.Answering(() => Ui.Click(cfg, "btnLoadVar_Click"), file);
             Assert.Equal(fix, (byte[])Ui.Call(cfg, "paramsToBytesArray", 0, false));
@@ -106,7 +114,7 @@ namespace Uploader.Tests
         [Fact]
         public void AfterAFileLoadWriteSendsWholeAreas()
         {
-            using (Wrench w = new Wrench(40, 40))
+            using (Wrench w = new Wrench(40, 40, 0, "0101"))
             {
                 fConfig cfg = new fConfig(w.Dev);
                 cfg.Show();
@@ -115,8 +123,11 @@ namespace Uploader.Tests
                 Ui.Answering(() => Ui.Click(cfg, "btnSaveFile_Click"), file);
                 Ui.Answering(() => Ui.Click(cfg, "btnLoadFile_Click"), file);
                 Assert.Empty(Ui.Answering(() => Ui.Click(cfg, "btnWriteDevice_Click")));
-                Assert.Equal(new[] { "fixed write @0", "fixed write @64", "variable write @0", "variable write @64" },
-                    w.Lines.Where(l => l.Contains("write")).Select(l => l.Substring(0, l.IndexOf(':'))).ToArray());
+                string[] writes = w.Lines.Where(l => l.Contains("write")).ToArray();
+                Assert.Equal(new[] { "fixed write @0", "fixed write @64", "variable write @0", "variable write @64", "variable write @128", "variable write @192", "variable write @256" },
+                    writes.Select(l => l.Substring(0, l.IndexOf(':'))).ToArray());
+                // Each write puts back the bytes that were read.
+                Assert.All(writes, l => Assert.Equal(l.Substring(l.IndexOf(':') + 1).Split(new[] { "->" }, StringSplitOptions.None).First().Trim(), l.Substring(l.IndexOf("->") + 2).Trim()));
                 Assert.Equal(0, cfg.updateAll);
                 cfg.Close();
             }
