@@ -168,6 +168,9 @@ namespace WindowsFormsApplication1
             }
             dgv.AutoResizeColumns();
             dgv.AutoResizeRows();
+            // Mono draws a cell's text only where whole lines fit in the row less 4 px, and its
+            // preferred height for one line leaves no room, so no row stays under 28 px.
+            foreach (DataGridViewRow r in dgv.Rows) r.Height = Math.Max(r.Height, 28);
         }
         /// <summary>
         /// Reads a whole area in chunks of at most 64 bytes into a 512-byte image, then shows it.
