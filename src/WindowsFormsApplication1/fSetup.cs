@@ -87,6 +87,12 @@ namespace WindowsFormsApplication1
             cbPreset.SelectedIndex = Math.Min((int)varOld[activeOff], presets.Count - 1);
         }
 
+        // in.lb and kg.cm carry one decimal fewer than N.m and ft.lb, whose decimals fp gives.
+        private int decimals(int unit)
+        {
+            return (unit == SUNIT.INLB || unit == SUNIT.KGCM) ? Math.Max(fp - 1, 0) : fp;
+        }
+
         // The entries after a preset's target: mode and unit, upper limit, lower limit.
         private int off(int preset, int entry)
         {
@@ -101,7 +107,8 @@ namespace WindowsFormsApplication1
             cbMode.SelectedIndex = Math.Min(mu >> 4, (int)SMODE.QC);
             shownUnit = Math.Min(mu & 0x0F, SUNIT.KGCM);
             cbUnit.SelectedIndex = shownUnit;
-            tbTarget.Text = (target / Math.Pow(10, fp)).ToString(CMM.getFixFormat(fp), inv);
+            int d = decimals(shownUnit);
+            tbTarget.Text = (target / Math.Pow(10, d)).ToString(CMM.getFixFormat(d), inv);
             tbUpper.Text = (varNew[off(i, 2)] / 10.0).ToString("0.0", inv);
             tbLower.Text = (varNew[off(i, 3)] / 10.0).ToString("0.0", inv);
             shown = i;
@@ -121,7 +128,7 @@ namespace WindowsFormsApplication1
                 MessageBox.Show("Target and limits must be numbers!");
                 return false;
             }
-            int raw = (int)Math.Round(target * Math.Pow(10, fp));
+            int raw = (int)Math.Round(target * Math.Pow(10, decimals(cbUnit.SelectedIndex)));
             int t = off(shown, 0);
             for (int k = 0; k < 3; k++) varNew[t + k] = (byte)(raw >> (8 * k));
             varNew[off(shown, 1)] = (byte)((cbMode.SelectedIndex << 4) | cbUnit.SelectedIndex);
@@ -147,8 +154,9 @@ namespace WindowsFormsApplication1
             double target;
             if (double.TryParse(tbTarget.Text, NumberStyles.Float, inv, out target))
             {
-                int raw = CMM.torqConvert((int)Math.Round(target * Math.Pow(10, fp)), shownUnit, cbUnit.SelectedIndex);
-                tbTarget.Text = (raw / Math.Pow(10, fp)).ToString(CMM.getFixFormat(fp), inv);
+                int raw = CMM.torqConvert((int)Math.Round(target * Math.Pow(10, decimals(shownUnit))), shownUnit, cbUnit.SelectedIndex);
+                int d = decimals(cbUnit.SelectedIndex);
+                tbTarget.Text = (raw / Math.Pow(10, d)).ToString(CMM.getFixFormat(d), inv);
             }
             shownUnit = cbUnit.SelectedIndex;
         }

@@ -48,11 +48,11 @@ namespace Uploader.Tests
                 Ui.Get<ComboBox>(s, "cbPreset").SelectedIndex = 1;
                 Assert.Equal("60.00", target.Text);
                 Ui.Get<ComboBox>(s, "cbUnit").SelectedIndex = SUNIT.KGCM;
-                Assert.Equal("61.18", target.Text);
+                Assert.Equal("611.8", target.Text);
                 target.Text = "abc";
                 Assert.Equal(new[] { "Target and limits must be numbers!" }, Ui.Answering(() => Ui.Click(s, "btnWrite_Click")));
                 Assert.Empty(Writes(w));
-                target.Text = "61.18";
+                target.Text = "611.8";
                 Ui.Click(s, "btnWrite_Click");
                 Assert.Equal(new[] { "variable write @32: 00 -> 01", "variable write @92: 70 -> E6", "variable write @95: 00 -> 03" }, Writes(w));
                 s.Close();
