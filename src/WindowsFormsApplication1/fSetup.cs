@@ -93,6 +93,18 @@ namespace WindowsFormsApplication1
             return (unit == SUNIT.INLB || unit == SUNIT.KGCM) ? Math.Max(fp - 1, 0) : fp;
         }
 
+        // A raw target as the screen shows it in unit, and a shown target back to raw.
+        private string targetText(int raw, int unit)
+        {
+            int d = decimals(unit);
+            return (raw / Math.Pow(10, d)).ToString(CMM.getFixFormat(d), inv);
+        }
+
+        private int targetRaw(double target, int unit)
+        {
+            return (int)Math.Round(target * Math.Pow(10, decimals(unit)));
+        }
+
         // The entries after a preset's target: mode and unit, upper limit, lower limit.
         private int off(int preset, int entry)
         {
@@ -107,8 +119,7 @@ namespace WindowsFormsApplication1
             cbMode.SelectedIndex = Math.Min(mu >> 4, (int)SMODE.QC);
             shownUnit = Math.Min(mu & 0x0F, SUNIT.KGCM);
             cbUnit.SelectedIndex = shownUnit;
-            int d = decimals(shownUnit);
-            tbTarget.Text = (target / Math.Pow(10, d)).ToString(CMM.getFixFormat(d), inv);
+            tbTarget.Text = targetText(target, shownUnit);
             tbUpper.Text = (varNew[off(i, 2)] / 10.0).ToString("0.0", inv);
             tbLower.Text = (varNew[off(i, 3)] / 10.0).ToString("0.0", inv);
             shown = i;
@@ -128,7 +139,7 @@ namespace WindowsFormsApplication1
                 MessageBox.Show("Target and limits must be numbers!");
                 return false;
             }
-            int raw = (int)Math.Round(target * Math.Pow(10, decimals(cbUnit.SelectedIndex)));
+            int raw = targetRaw(target, cbUnit.SelectedIndex);
             int t = off(shown, 0);
             for (int k = 0; k < 3; k++) varNew[t + k] = (byte)(raw >> (8 * k));
             varNew[off(shown, 1)] = (byte)((cbMode.SelectedIndex << 4) | cbUnit.SelectedIndex);
@@ -154,9 +165,8 @@ namespace WindowsFormsApplication1
             double target;
             if (double.TryParse(tbTarget.Text, NumberStyles.Float, inv, out target))
             {
-                int raw = CMM.torqConvert((int)Math.Round(target * Math.Pow(10, decimals(shownUnit))), shownUnit, cbUnit.SelectedIndex);
-                int d = decimals(cbUnit.SelectedIndex);
-                tbTarget.Text = (raw / Math.Pow(10, d)).ToString(CMM.getFixFormat(d), inv);
+                int raw = CMM.torqConvert(targetRaw(target, shownUnit), shownUnit, cbUnit.SelectedIndex);
+                tbTarget.Text = targetText(raw, cbUnit.SelectedIndex);
             }
             shownUnit = cbUnit.SelectedIndex;
         }

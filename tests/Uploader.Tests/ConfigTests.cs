@@ -127,7 +127,11 @@ namespace Uploader.Tests
                 Assert.Equal(new[] { "fixed write @0", "fixed write @64", "variable write @0", "variable write @64", "variable write @128", "variable write @192", "variable write @256" },
                     writes.Select(l => l.Substring(0, l.IndexOf(':'))).ToArray());
                 // Each write puts back the bytes that were read.
-                Assert.All(writes, l => Assert.Equal(l.Substring(l.IndexOf(':') + 1).Split(new[] { "->" }, StringSplitOptions.None).First().Trim(), l.Substring(l.IndexOf("->") + 2).Trim()));
+                foreach (string l in writes)
+                {
+                    string[] wasNow = l.Substring(l.IndexOf(':') + 1).Split(new[] { "->" }, StringSplitOptions.None);
+                    Assert.Equal(wasNow[0].Trim(), wasNow[1].Trim());
+                }
                 Assert.Equal(0, cfg.updateAll);
                 cfg.Close();
             }
