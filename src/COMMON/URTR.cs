@@ -161,6 +161,11 @@ namespace COMMON
                 yy = 2000;
                 invalid++;
             }
+            if (dd > DateTime.DaysInMonth(yy, mo))
+            {
+                dd = 1;
+                invalid++;
+            }
             
             DateTime devTime;
             
@@ -168,8 +173,6 @@ namespace COMMON
 
             if (invalid == 0)
             {
-                // Day 31 in a short month passes the checks above but makes this constructor
-                // throw.
                 devTime= new DateTime(yy, mo, dd, hh, mm, ss);
                 // A device clock more than 180 days ahead is replaced with the PC time; past dates
                 // are kept.
@@ -254,8 +257,9 @@ namespace COMMON
                 time = System.DateTime.Now.Ticks + 10000000 ;
                 runStatus = 1 ; //port open
             }
-            catch(UnauthorizedAccessException e)
+            catch(Exception e)
             {
+                port.Close();
                 Console.WriteLine(e.Message);
                 runStatus = -2;
             }
@@ -264,13 +268,12 @@ namespace COMMON
             {
                 len = 0;
                 int respSz = 64;
-                while(System.DateTime.Now.Ticks < time || port.BytesToRead > 0)
+                // No more than 128 bytes are read in total; a longer reply ends the read there.
+                while((System.DateTime.Now.Ticks < time || port.BytesToRead > 0) && len < 128)
                 {
                     if(port.BytesToRead > 0)
                     {
                         try{
-                            // No more than 128 bytes are read in total; a longer reply would make
-                            // the count argument zero.
                             len += port.Read(rcvBuff, len, 128-len);
                             time = System.DateTime.Now.Ticks + 500000;
                             if(len > 3)
@@ -464,7 +467,7 @@ namespace COMMON
                 port.Write(cmds, 0, cmds[1]);
                 runStatus = 1 ; //port open
             }
-            catch(UnauthorizedAccessException e)
+            catch(Exception e)
             {
                 Console.WriteLine(e.Message);
                 runStatus = -2;
@@ -473,9 +476,9 @@ namespace COMMON
             if(runStatus > 0)
             {
                 len = 0;
-                // The loop stops once more than the announced reply length has arrived, or after
-                // 50 ms of silence.
-                while(System.DateTime.Now.Ticks < time && len <= respSize)
+                // The loop stops once more than the announced reply length has arrived, the 128-byte
+                // buffer is full, or after 50 ms of silence.
+                while(System.DateTime.Now.Ticks < time && len <= respSize && len < 128)
                 {
                     if(port.BytesToRead > 0)
                     {
@@ -544,8 +547,9 @@ namespace COMMON
                 devInfo.port = port;
                 success = true;
             }
-            catch(UnauthorizedAccessException e)
+            catch(Exception e)
             {
+                port.Close();
                 Console.WriteLine(e.Message);
                 devInfo.connected = 0;
                 devInfo.port = null;
@@ -588,9 +592,10 @@ namespace COMMON
             }
 
             // Above 300 entries, entries whose window has expired are pruned, which bounds memory.
+            // ctick is 30 s ahead of now here.
             if (recKey.Count > 300)
             {
-                foreach (KeyValuePair<uint, uint> kvp in recKey.Where(kvp =>kvp.Value < ctick).ToList())
+                foreach (KeyValuePair<uint, uint> kvp in recKey.Where(kvp =>kvp.Value < ctick - 30).ToList())
                     recKey.Remove(kvp.Key);
             }
             return isDup;
@@ -608,9 +613,8 @@ namespace COMMON
             WrenchPacketByte wPkt = (WrenchPacketByte)Marshal.PtrToStructure(gch.AddrOfPinnedObject() + start, typeof(WrenchPacketByte));
             gch.Free();
 
-            // A packet is rejected only when both the command and the length are wrong, so either
-            // one matching is enough.
-            if (wPkt.command != (byte)CMD.DRAIN_UPLOAD && wPkt.length != 24)
+            // A packet is rejected when the command or the length is wrong.
+            if (wPkt.command != (byte)CMD.DRAIN_UPLOAD || wPkt.length != 24)
             {
                 if (wPkt.length > 0)
                 {

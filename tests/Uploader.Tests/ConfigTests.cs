@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using COMMON;
 using iHex;
@@ -161,6 +162,27 @@ namespace Uploader.Tests
                 EditVar(cfg, "自動關機時間(秒)", "600");
                 Assert.Equal(new[] { "Write EEPROM Error!" }, Ui.Answering(() => Ui.Call(cfg, "writeParametersDiff", 1)));
                 cfg.Close();
+            }
+        }
+
+        [Fact]
+        public void RepliesLongerThanTheBufferEndTheRequest()
+        {
+            byte[] reply = new byte[200];
+            reply[0] = CMD.START;
+            reply[1] = 200;
+            reply[2] = CMD.DISCOVERY;
+            using (new FakePort(47, req => new[] { reply }))
+            {
+                RCVREC dev = new RCVREC { portName = "/dev/ttyUSB47", baud = 115200, id = 47, rotKey = 47 };
+                Func<ThreadStart, bool> ends = request =>
+                {
+                    Thread t = new Thread(request) { IsBackground = true };
+                    t.Start();
+                    return t.Join(5000);
+                };
+                Assert.True(ends(() => URTR.runCmd(new byte[] { CMD.START, 6, CMD.DISCOVERY, 0, 0, 0 }, ref dev)));
+                Assert.True(ends(() => fConfig.accParam(dev, 0, 0, 16, null)));
             }
         }
 

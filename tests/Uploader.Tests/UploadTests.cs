@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using COMMON;
 using WindowsFormsApplication1;
@@ -86,9 +87,9 @@ namespace Uploader.Tests
             }
         }
 
-        static byte[] Record(int seq)
+        static byte[] Record(int seq, uint time = 0)
         {
-            byte[] p = { CMD.START, 24, CMD.DRAIN_UPLOAD, 0, 33, 0, 0, 0, 0, 0x6A, (byte)seq, 0, 0, 2, 0x94, 0x13, 0x88, 0x13, 50, 50, 0x94, 0x13, 0, 0 };
+            byte[] p = { CMD.START, 24, CMD.DRAIN_UPLOAD, 0, 33, 0, (byte)time, (byte)(time >> 8), (byte)(time >> 16), (byte)(time >> 24), (byte)seq, 0, 0, 2, 0x94, 0x13, 0x88, 0x13, 50, 50, 0x94, 0x13, 0, 0 };
             URTR.calcCRC(p, 0, 22, true);
             return p;
         }
@@ -98,18 +99,33 @@ namespace Uploader.Tests
         {
             byte[] bad = Record(1), split = Record(3);
             bad[14] ^= 1;
-            using (new FakePort(33, req => req[2] == CMD.CONTROL ? new[] { bad, Record(0), Record(2), split.Take(10).ToArray(), split.Skip(10).ToArray() } : new byte[0][]))
+            // 30 February 2026, 10:00: a clock that is no date gives the PC's time.
+            byte[] feb30 = Record(4, 10 << 12 | 30 << 17 | 2 << 22 | 26 << 26);
+            using (new FakePort(33, req => req[2] == CMD.CONTROL ? new[] { bad, Record(0), Record(2), split.Take(10).ToArray(), split.Skip(10).ToArray(), feb30 } : new byte[0][]))
             {
                 BlockingCollection<xWrenchRec> queue = new BlockingCollection<xWrenchRec>();
                 RCVREC dev = new RCVREC { portName = "/dev/ttyUSB33", baud = 115200, id = 33 };
                 fUpload up = new fUpload(ref dev, ref queue);
                 up.Show();
-                Assert.True(Ui.Until(() => queue.Count == 2));
+                Assert.True(Ui.Until(() => queue.Count == 3));
                 Ui.Until(() => false, 500);
-                Assert.Equal(new[] { 2, 3 }, queue.Select(r => r.seqno).ToArray());
+                Assert.Equal(new[] { 2, 3, 4 }, queue.Select(r => r.seqno).ToArray());
                 Assert.Equal(50.12f, queue.First().mTorque);
+                Assert.True(Math.Abs((queue.Last().dTime - DateTime.Now).TotalMinutes) < 1);
                 up.Close();
             }
+        }
+
+        [Fact]
+        public void ARecordSeenAgainWithinThirtySecondsIsADuplicateAfterMoreThan300Records()
+        {
+            for (int seq = 1; seq <= 150; seq++)
+                Assert.False(URTR.duplicated(new xWrenchRec { wID = 900, seqno = seq }));
+            Thread.Sleep(1100);
+            // The 301st record prunes only the records whose 30 s have passed.
+            for (int seq = 151; seq <= 301; seq++)
+                Assert.False(URTR.duplicated(new xWrenchRec { wID = 900, seqno = seq }));
+            Assert.True(URTR.duplicated(new xWrenchRec { wID = 900, seqno = 1 }));
         }
     }
 }
