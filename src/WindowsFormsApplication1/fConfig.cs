@@ -190,7 +190,9 @@ namespace WindowsFormsApplication1
             }
             else
             {
-                // Count()-2 skips the closing sz==0 entry, so n is the last real parameter.
+                // Count()-2 skips the closing sz==0 entry, so n is the last real parameter. The
+                // fixed area's read picks the table; when it failed there is none to read by.
+                if (varP == null) return;
                 int n = varP.Count() - 2;
                 if (n < 0) return;
                 nRemain = varP[n].startOff + varP[n].sz;
@@ -201,7 +203,7 @@ namespace WindowsFormsApplication1
                 nRemain = nRemain & ~0xf;
             }
             // A failure does not advance idx, so the same chunk is asked for again. Three failures
-            // in a row end the loop, and the grid then shows whatever was read so far.
+            // in a row show an error and leave the grid as it was.
             while (nRemain > 0 && retry < 3)
             {
                 nRead = nRemain > 64 ? 64 : nRemain;
@@ -244,7 +246,7 @@ namespace WindowsFormsApplication1
                 else
                 {
                     retry++;
-                    if (retry > 3)
+                    if (retry >= 3)
                     {
                         MessageBox.Show("Read EEPROM Error!");
                         return;
@@ -620,7 +622,14 @@ namespace WindowsFormsApplication1
         {
             // This takes the decimal value column. The hex text goes into the column to its left,
             // with its width taken from the byte count in column 1.
-            uint d = (uint)Convert.ToInt64(dgvFix.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString());
+            long v;
+            // Text that is not a number puts back the value that the hex column still holds.
+            if (!long.TryParse(Convert.ToString(dgvFix.Rows[e.RowIndex].Cells[e.ColumnIndex].Value), out v))
+            {
+                dgvFix.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = Convert.ToUInt32(dgvFix.Rows[e.RowIndex].Cells[e.ColumnIndex - 1].Value.ToString(), 16).ToString();
+                return;
+            }
+            uint d = (uint)v;
             int idx = Convert.ToInt32(dgvFix.Rows[e.RowIndex].Cells[0].Value.ToString(), 16);
             int cnt = Convert.ToInt32(dgvFix.Rows[e.RowIndex].Cells[1].Value.ToString(), 16);
             int n;
@@ -646,7 +655,14 @@ namespace WindowsFormsApplication1
 
         private void dgvVar_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
-            uint d = (uint)Convert.ToInt64(dgvVar.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString());
+            long v;
+            // Text that is not a number puts back the value that the hex column still holds.
+            if (!long.TryParse(Convert.ToString(dgvVar.Rows[e.RowIndex].Cells[e.ColumnIndex].Value), out v))
+            {
+                dgvVar.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = Convert.ToUInt32(dgvVar.Rows[e.RowIndex].Cells[e.ColumnIndex - 1].Value.ToString(), 16).ToString();
+                return;
+            }
+            uint d = (uint)v;
             int idx = Convert.ToInt32(dgvVar.Rows[e.RowIndex].Cells[0].Value.ToString(), 16);
             int cnt = Convert.ToInt32(dgvVar.Rows[e.RowIndex].Cells[1].Value.ToString(), 16);
             int n;

@@ -103,6 +103,9 @@ namespace Uploader.Tests
                 fConfig cfg = new fConfig(w.Dev);
                 cfg.Show();
                 Ui.Click(cfg, "btnReadDevice_Click");
+                // Text that is not a number leaves the value as it was.
+                EditVar(cfg, "自動關機時間(秒)", "six hundred");
+                Assert.Equal("0", Row(Ui.Get<DataGridView>(cfg, "dgvVar"), "自動關機時間(秒)").Cells[3].Value);
                 EditVar(cfg, "自動關機時間(秒)", "600");
                 Ui.Click(cfg, "btnWriteDevice_Click");
                 Assert.Equal(new[] { "variable write @20: 00 00 -> 58 02" }, w.Lines.Where(l => l.Contains("write")).ToArray());
@@ -161,6 +164,20 @@ namespace Uploader.Tests
                 Ui.Call(cfg, "showDeviceParms", 1, new byte[128]);
                 EditVar(cfg, "自動關機時間(秒)", "600");
                 Assert.Equal(new[] { "Write EEPROM Error!" }, Ui.Answering(() => Ui.Call(cfg, "writeParametersDiff", 1)));
+                cfg.Close();
+            }
+        }
+
+        [Fact]
+        public void AReadThatKeepsFailingIsReportedAndNothingIsShown()
+        {
+            // Answers every request with one stray byte.
+            using (new FakePort(46, req => new[] { new byte[] { 0 } }))
+            {
+                fConfig cfg = new fConfig(new RCVREC { portName = "/dev/ttyUSB46", baud = 115200, id = 46, rotKey = 46 });
+                cfg.Show();
+                Assert.Equal(new[] { "Read EEPROM Error!" }, Ui.Answering(() => Ui.Click(cfg, "btnReadDevice_Click")));
+                Assert.Null(cfg.fixP);
                 cfg.Close();
             }
         }
