@@ -100,11 +100,17 @@ namespace WindowsFormsApplication1
             byte[] rcvBuf = new byte[16];
             int tlen = 0, rlen;
             if (!sp.IsOpen) return;
-            while (sp.IsOpen && ((sp.BytesToRead > 0) && tlen < 7))
+            // Reads on while bytes wait or the frame is shorter than its length byte; a reply in
+            // pieces is waited for up to the port's read timeout.
+            while (sp.IsOpen && tlen < 16 && ((sp.BytesToRead > 0) || tlen < 2 || tlen < rcvBuf[1]))
             {
                 try
                 {
                     rlen = sp.Read(rcvBuf, tlen, 16 - tlen);
+                }
+                catch (TimeoutException)
+                {
+                    break;
                 }
                 catch (Exception ex)
                 {
@@ -213,12 +219,15 @@ namespace WindowsFormsApplication1
                 }
                 Console.WriteLine("##Close serial port: {0}: {1}", arRec.portName, arRec.baud);
 
-                // remove this thread
-                for (int i = 0; i < chkThrPorts.Count; i++)
+                // remove this thread; the UI thread reads and adds to the list at the same time
+                lock (chkThrPorts)
                 {
-                    if (chkThrPorts[i].portName.Equals(arRec.portName))
+                    for (int i = 0; i < chkThrPorts.Count; i++)
                     {
-                        chkThrPorts.RemoveAt(i);
+                        if (chkThrPorts[i].portName.Equals(arRec.portName))
+                        {
+                            chkThrPorts.RemoveAt(i);
+                        }
                     }
                 }
             }
@@ -237,25 +246,28 @@ namespace WindowsFormsApplication1
             {
                 foreach (string p in sP) // s shouldn't be null
                 {
-                    bool okToTry = true;
-                    foreach (THR_PORT thr in chkThrPorts)
+                    lock (chkThrPorts)
                     {
-                        if (p.Equals(thr.portName, StringComparison.Ordinal))
+                        bool okToTry = true;
+                        foreach (THR_PORT thr in chkThrPorts)
                         {
-                            okToTry = false;
+                            if (p.Equals(thr.portName, StringComparison.Ordinal))
+                            {
+                                okToTry = false;
+                            }
                         }
-                    }
-                    if (okToTry)
-                    {
-                        RCVREC rec = new RCVREC();
-                        rec.baud = baud;
-                        rec.portName = p;
-                        THR_PORT chkPort;
-                        chkPort = new THR_PORT();
-                        chkPort.thr = new Thread(new ParameterizedThreadStart(testSerialPort));
-                        chkPort.thr.Start(rec);
-                        chkPort.portName = p;
-                        chkThrPorts.Add(chkPort);
+                        if (okToTry)
+                        {
+                            RCVREC rec = new RCVREC();
+                            rec.baud = baud;
+                            rec.portName = p;
+                            THR_PORT chkPort;
+                            chkPort = new THR_PORT();
+                            chkPort.thr = new Thread(new ParameterizedThreadStart(testSerialPort));
+                            chkPort.thr.Start(rec);
+                            chkPort.portName = p;
+                            chkThrPorts.Add(chkPort);
+                        }
                     }
                 }
                 // The 800 ms pause is longer than the 600 ms probe window, so most probes of one
@@ -379,9 +391,9 @@ namespace WindowsFormsApplication1
                 catch (Exception ex)
                 {
                     Console.WriteLine(string.Format("{0}", ex));
-                    // Take throws once the collection is disposed or marked complete, which ends
+                    // Take throws once the collection is marked complete and empty, which ends
                     // this thread.
-                    keepRunning = false;
+                    break;
                 }
                 if ((item != null) && (item.seqno >= 0))
                 {
@@ -571,21 +583,21 @@ namespace WindowsFormsApplication1
                             }
                         }
                     }
-                    // A newly created file's result is not checked here, so mdbFile is still
-                    // returned even if creation failed.
-                    if (bCreate)
+                    // A file that could not be created is not used.
+                    if (bCreate && !createHistMDB(mdbFile))
                     {
-                        createHistMDB(mdbFile);
+                        mdbFile = null;
                     }
                 }
             }
             if (mdbFile != null)
             {
-                // The old queue is disposed so the old thread's Take throws and it stops; the
-                // pause gives it time to exit before the new queue replaces it.
+                // The old queue is marked complete so the old thread's Take throws once it is
+                // empty and it stops; the pause gives it time to exit before the new queue
+                // replaces it.
                 if (bQueue != null)
                 {
-                    bQueue.Dispose();
+                    bQueue.CompleteAdding();
                     Thread.Sleep(300);
                 }
                 bQueue = new BlockingCollection<xWrenchRec>();
@@ -655,9 +667,9 @@ namespace WindowsFormsApplication1
                             bCreate = false;
                         }
                     }
-                    if (bCreate)
+                    if (bCreate && !createHistMDB(mdbFile))
                     {
-                        createHistMDB(mdbFile);
+                        mdbFile = null;
                     }
                 }
             }
@@ -693,16 +705,16 @@ namespace WindowsFormsApplication1
             FORMPOS.Width = this.Width;
             FORMPOS.TopHeight = this.Height; //max + Menu + title + status
             this.Text = "Torque Tool " + string.Format("V{0:0.00}", 2.1);
-            // Repeats until a database file exists. If none exists after an attempt, Close is
-            // requested and another attempt follows.
+            // If no database file exists after the attempt, the window closes.
             do
             {
                 CMM.histDB = defaultMDBFile(0);
                 if (!File.Exists(CMM.histDB))
                 {
                     this.Close();
+                    return;
                 }
-            } while (!File.Exists(CMM.histDB)); //give some chance to create MDB when failed
+            } while (!File.Exists(CMM.histDB));
             scanDevices();
 
             // buttonMask bits 2, 4, 8, 16 and 32 each keep one tool button. A hidden button's

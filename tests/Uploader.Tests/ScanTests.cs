@@ -51,5 +51,18 @@ namespace Uploader.Tests
                 main.Close();
             }
         }
+
+        [Fact]
+        public void AReplyThatComesInPiecesIsListed()
+        {
+            byte[] r = Reply(0, true);
+            using (new FakePort(26, req => req[2] == CMD.DISCOVERY ? new[] { r.Take(6).ToArray(), r.Skip(6).ToArray() } : new byte[0][]))
+            {
+                fMain main = new fMain(0xFF);
+                main.Show();
+                Assert.Contains("ID:25(/dev/ttyUSB26)", Ui.Get<CheckedListBox>(main, "clbPorts").Items.Cast<string>());
+                main.Close();
+            }
+        }
     }
 }

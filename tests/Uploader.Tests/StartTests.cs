@@ -51,5 +51,26 @@ namespace Uploader.Tests
                 Assert.False(Ui.Get<ToolStripButton>(main, b).Visible, b);
             main.Close();
         }
+
+        [Fact]
+        public void AHistoryFileThatCannotBeMadeClosesTheWindow()
+        {
+            Registry.CurrentUser.DeleteSubKeyTree("Uploader", false);
+            // A folder where the new history file would go.
+            string dir = Path.Combine(Ui.Home, "dwrench.db");
+            for (int n = 1; File.Exists(dir); n++)
+                dir = Path.Combine(Ui.Home, "dwrench" + n + ".db");
+            Directory.CreateDirectory(dir);
+            try
+            {
+                fMain main = new fMain(0xFF);
+                main.Show();
+                Assert.True(Ui.Until(() => main.IsDisposed, 3000));
+            }
+            finally
+            {
+                Directory.Delete(dir);
+            }
+        }
     }
 }
