@@ -86,9 +86,9 @@ namespace WindowsFormsApplication1
             foreach (string strLn in strList)
             {
                 int n = 0;
-                // Only lines starting with "A8" are sent and counted in blk. Other lines are
-                // ignored, but they still count in totalBlk.
-                if (strLn[0] == 'A' && strLn[1] == '8')
+                // Only lines starting with "A8" are sent and counted in blk. Other lines, blank ones
+                // too, are ignored, but they still count in totalBlk.
+                if (strLn.Length > 1 && strLn[0] == 'A' && strLn[1] == '8')
                 {
                     blk++;
                     // Characters 2-5 hold a 16-bit payload length, low byte first, so "0001" reads
@@ -162,9 +162,11 @@ namespace WindowsFormsApplication1
                                                     wr = 3; kk = l; errCount++;
                                                 }
                                             }
-                                            else if (rBuf[kk + 2] == 0x3a)
+                                            else
                                             {
-                                                errCount++;
+                                                // Any other complete frame, such as an error
+                                                // reply, is taken out and fails this attempt.
+                                                wr = 3; kk = l; errCount++;
                                             }
                                         }
                                     }
@@ -286,7 +288,7 @@ namespace WindowsFormsApplication1
             foreach (string strLn in strList)
             {
                 int n = 0;
-                if (strLn[0] == 'A' && strLn[1] == '8')
+                if (strLn.Length > 1 && strLn[0] == 'A' && strLn[1] == '8')
                 {
                     blk++;
                     int toSend = Convert.ToUInt16(strLn.Substring(2, 2), 16);
@@ -297,8 +299,7 @@ namespace WindowsFormsApplication1
                     int wr, errCount;
                     errCount = 0;
                     j = 0;
-                    // Attempts stop if the port closes. A block abandoned that way leaves j below
-                    // 4.
+                    // Attempts stop if the port closes. A block abandoned that way counts as failed.
                     for (; j < 4 && sPort.IsOpen;j++)
                     {
                         // 30 * 10^7 ticks gives each send attempt 30 s to get an accepted reply
@@ -350,29 +351,35 @@ namespace WindowsFormsApplication1
                                                     wr = 3; kk = l; errCount++;
                                                 }
                                             }
-                                            else if (rBuf[kk + 2] == 0x3a)
+                                            else
                                             {
-                                                errCount++;
+                                                // Any other complete frame, such as an error
+                                                // reply, is taken out and fails this attempt.
+                                                wr = 3; kk = l; errCount++;
                                             }
                                         }
                                     }
                                 }
                                 else if (rBuf[kk] == 0x3b)
                                 {
-                                    if (rBuf[kk + 1] == 0)
+                                    // The status byte is read only once it has arrived.
+                                    if (idx > kk + 1)
                                     {
-                                        if ((blk & 0xf) == 0)
-                                        Console.WriteLine("Writed:{0}", blk);
-                                        wr = 0; 
-                                        pgUpd.Value = 1000 * blk / totalBlk;
+                                        if (rBuf[kk + 1] == 0)
+                                        {
+                                            if ((blk & 0xf) == 0)
+                                            Console.WriteLine("Writed:{0}", blk);
+                                            wr = 0; 
+                                            pgUpd.Value = 1000 * blk / totalBlk;
+                                        }
+                                        else
+                                        {
+                                            Console.Write("write blk:{0} failed!!!", blk);
+                                            wr = 3; 
+                                            errCount++;
+                                        }
+                                        kk += 2;                                    
                                     }
-                                    else
-                                    {
-                                        Console.Write("write blk:{0} failed!!!", blk);
-                                        wr = 3; 
-                                        errCount++;
-                                    }
-                                    kk += 2;                                    
                                 }
                                 else
                                 {
@@ -389,6 +396,7 @@ namespace WindowsFormsApplication1
                         if (wr == 0)
                             break;
                     }
+                    if (!sPort.IsOpen) j = 4;
                     if (j == 4)     //write block error!
                     {
                         break;
@@ -468,7 +476,8 @@ namespace WindowsFormsApplication1
 
         private void btnUpgFW_Click(object sender, EventArgs e)
         {
-            upgradeFirmware();
+            if (xDev != null)
+                upgradeFirmware();
         }
     }
 }
