@@ -618,18 +618,27 @@ namespace WindowsFormsApplication1
             }
         }
 
+        /// <summary>
+        /// Reads the number typed into a value cell. Text that is not a number puts back the value
+        /// that the hex column to its left still holds, and gives false.
+        /// </summary>
+        private static bool cellNumber(DataGridView dgv, DataGridViewCellEventArgs e, out uint d)
+        {
+            DataGridViewRow row = dgv.Rows[e.RowIndex];
+            long v;
+            bool ok = long.TryParse(Convert.ToString(row.Cells[e.ColumnIndex].Value), out v);
+            if (!ok)
+                row.Cells[e.ColumnIndex].Value = Convert.ToUInt32(row.Cells[e.ColumnIndex - 1].Value.ToString(), 16).ToString();
+            d = (uint)v;
+            return ok;
+        }
+
         private void dgvFix_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
             // This takes the decimal value column. The hex text goes into the column to its left,
             // with its width taken from the byte count in column 1.
-            long v;
-            // Text that is not a number puts back the value that the hex column still holds.
-            if (!long.TryParse(Convert.ToString(dgvFix.Rows[e.RowIndex].Cells[e.ColumnIndex].Value), out v))
-            {
-                dgvFix.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = Convert.ToUInt32(dgvFix.Rows[e.RowIndex].Cells[e.ColumnIndex - 1].Value.ToString(), 16).ToString();
-                return;
-            }
-            uint d = (uint)v;
+            uint d;
+            if (!cellNumber(dgvFix, e, out d)) return;
             int idx = Convert.ToInt32(dgvFix.Rows[e.RowIndex].Cells[0].Value.ToString(), 16);
             int cnt = Convert.ToInt32(dgvFix.Rows[e.RowIndex].Cells[1].Value.ToString(), 16);
             int n;
@@ -655,14 +664,8 @@ namespace WindowsFormsApplication1
 
         private void dgvVar_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
-            long v;
-            // Text that is not a number puts back the value that the hex column still holds.
-            if (!long.TryParse(Convert.ToString(dgvVar.Rows[e.RowIndex].Cells[e.ColumnIndex].Value), out v))
-            {
-                dgvVar.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = Convert.ToUInt32(dgvVar.Rows[e.RowIndex].Cells[e.ColumnIndex - 1].Value.ToString(), 16).ToString();
-                return;
-            }
-            uint d = (uint)v;
+            uint d;
+            if (!cellNumber(dgvVar, e, out d)) return;
             int idx = Convert.ToInt32(dgvVar.Rows[e.RowIndex].Cells[0].Value.ToString(), 16);
             int cnt = Convert.ToInt32(dgvVar.Rows[e.RowIndex].Cells[1].Value.ToString(), 16);
             int n;
