@@ -544,36 +544,42 @@ namespace WindowsFormsApplication1
             int maxLen = 0;
             int lastPutData = 0;
             int idxCur = 0;
-            do
+            try
             {
-                s = ih.Read(sr);
-                if (s != null)
+                do
                 {
-                    idxCur = s.address;
-                    int curLen = maxLen - idxPrevBase;
-                    if (idxCur - idxPrevBase >= 0x8000)
+                    s = ih.Read(sr);
+                    if (s != null)
                     {
-                        if (curLen > 0)
+                        idxCur = s.address;
+                        int curLen = maxLen - idxPrevBase;
+                        if (idxCur - idxPrevBase >= 0x8000)
                         {
-                            // need to save data
-                            byte[] rd = new byte[curLen];
-                            Array.Copy(d, 0, rd, 0, curLen);
-                            ret.Add(rd);
+                            if (curLen > 0)
+                            {
+                                // need to save data
+                                byte[] rd = new byte[curLen];
+                                Array.Copy(d, 0, rd, 0, curLen);
+                                ret.Add(rd);
+                            }
+                            // lastPutData marks how far data has been stored, so the final image is
+                            // added after the loop only when more data came after the last split.
+                            lastPutData = maxLen;
+                            idxPrevBase += 0x8000;
                         }
-                        // lastPutData marks how far data has been stored, so the final image is
-                        // added after the loop only when more data came after the last split.
-                        lastPutData = maxLen;
-                        idxPrevBase += 0x8000;
+                        if (s.type == 0)
+                        {
+                            Array.Copy(s.data, 0, d, s.address - idxPrevBase, s.dataLen);
+                            int t = s.address + s.dataLen;
+                            if (t > maxLen) maxLen = t;
+                        }
                     }
-                    if (s.type == 0)
-                    {
-                        Array.Copy(s.data, 0, d, s.address - idxPrevBase, s.dataLen);
-                        int t = s.address + s.dataLen;
-                        if (t > maxLen) maxLen = t;
-                    }
-                }
-            } while (s != null);
-            sr.Close();
+                } while (s != null);
+            }
+            finally
+            {
+                sr.Close();
+            }
             if (lastPutData < maxLen)
             {
                 int curLen = maxLen - idxPrevBase;
@@ -780,83 +786,89 @@ namespace WindowsFormsApplication1
             int currAddr = 0;
             int nfwfrm = 0;
             System.IO.StreamReader file = new System.IO.StreamReader(fileName);
-            while (true)
+            try
             {
-                s = file.ReadLine();
-                if (s == null)
+                while (true)
                 {
-                    Console.WriteLine("EOF");
-                    break;
-                }
-                // Reading s[0] needs a non-empty line, so an empty line throws here.
-                if (s[0] == '@')
-                {
-                    if (currFrm != null)
+                    s = file.ReadLine();
+                    if (s == null)
                     {
-                        currFrm.len = nfwfrm;
-                        nfwfrm -= 6;
-                        currFrm.data[4] = (byte)nfwfrm;
-                        currFrm.data[5] = (byte)(nfwfrm >> 8);
-                        fwfrm.Add(currFrm);
-                    }
-                    currAddr = Convert.ToInt32(s.Substring(1), 16);
-                    currFrm = new COMMON.BLDR_FRM();
-                    currFrm.addr = currAddr;
-                    nfwfrm = 0;
-                    currFrm.data[nfwfrm++] = cmdByte;
-                    currFrm.data[nfwfrm++] = (byte)(currAddr & 0xff);
-                    currFrm.data[nfwfrm++] = (byte)((currAddr >> 8) & 0xff);
-                    currFrm.data[nfwfrm++] = (byte)((currAddr >> 16) & 0xff);
-                    currFrm.data[nfwfrm++] = 0;
-                    currFrm.data[nfwfrm++] = 0;
-                    Console.WriteLine(string.Format("Addr:{0:X4}", currAddr));
-                }
-                else if ((s[0] == 'q') || (s[0] == 'Q'))
-                {
-                    if (currFrm == null)
+                        Console.WriteLine("EOF");
                         break;
-                    currFrm.len = nfwfrm;
-                    nfwfrm -= 6;
-                    currFrm.data[4] = (byte)nfwfrm;
-                    currFrm.data[5] = (byte)(nfwfrm >> 8);
-                    fwfrm.Add(currFrm);
-                    break;
-                }
-                else
-                {
-                    // Once a frame holds 256 data bytes it is closed. The next frame continues at
-                    // currAddr plus those bytes, with command 0x10. A line is never split, so a
-                    // frame can go past 256 bytes by up to one line.
-                    if (nfwfrm >= 256 + 6)
+                    }
+                    // Reading s[0] needs a non-empty line, so an empty line throws here.
+                    if (s[0] == '@')
                     {
-                        currFrm.len = nfwfrm;
-                        nfwfrm -= 6;
-                        currFrm.data[4] = (byte)nfwfrm;
-                        currFrm.data[5] = (byte)(nfwfrm >> 8);
-                        fwfrm.Add(currFrm);
-                        currAddr += nfwfrm;
-
+                        if (currFrm != null)
+                        {
+                            currFrm.len = nfwfrm;
+                            nfwfrm -= 6;
+                            currFrm.data[4] = (byte)nfwfrm;
+                            currFrm.data[5] = (byte)(nfwfrm >> 8);
+                            fwfrm.Add(currFrm);
+                        }
+                        currAddr = Convert.ToInt32(s.Substring(1), 16);
                         currFrm = new COMMON.BLDR_FRM();
                         currFrm.addr = currAddr;
                         nfwfrm = 0;
-                        currFrm.data[nfwfrm++] = 0x10;
+                        currFrm.data[nfwfrm++] = cmdByte;
                         currFrm.data[nfwfrm++] = (byte)(currAddr & 0xff);
                         currFrm.data[nfwfrm++] = (byte)((currAddr >> 8) & 0xff);
                         currFrm.data[nfwfrm++] = (byte)((currAddr >> 16) & 0xff);
                         currFrm.data[nfwfrm++] = 0;
                         currFrm.data[nfwfrm++] = 0;
+                        Console.WriteLine(string.Format("Addr:{0:X4}", currAddr));
                     }
-                    foreach (string w in s.Split(' '))
+                    else if ((s[0] == 'q') || (s[0] == 'Q'))
                     {
-                        if (w.Length > 0)
+                        if (currFrm == null)
+                            break;
+                        currFrm.len = nfwfrm;
+                        nfwfrm -= 6;
+                        currFrm.data[4] = (byte)nfwfrm;
+                        currFrm.data[5] = (byte)(nfwfrm >> 8);
+                        fwfrm.Add(currFrm);
+                        break;
+                    }
+                    else
+                    {
+                        // Once a frame holds 256 data bytes it is closed. The next frame continues at
+                        // currAddr plus those bytes, with command 0x10. A line is never split, so a
+                        // frame can go past 256 bytes by up to one line.
+                        if (nfwfrm >= 256 + 6)
                         {
-                            currFrm.data[nfwfrm++] = Convert.ToByte(w, 16);
+                            currFrm.len = nfwfrm;
+                            nfwfrm -= 6;
+                            currFrm.data[4] = (byte)nfwfrm;
+                            currFrm.data[5] = (byte)(nfwfrm >> 8);
+                            fwfrm.Add(currFrm);
+                            currAddr += nfwfrm;
+
+                            currFrm = new COMMON.BLDR_FRM();
+                            currFrm.addr = currAddr;
+                            nfwfrm = 0;
+                            currFrm.data[nfwfrm++] = 0x10;
+                            currFrm.data[nfwfrm++] = (byte)(currAddr & 0xff);
+                            currFrm.data[nfwfrm++] = (byte)((currAddr >> 8) & 0xff);
+                            currFrm.data[nfwfrm++] = (byte)((currAddr >> 16) & 0xff);
+                            currFrm.data[nfwfrm++] = 0;
+                            currFrm.data[nfwfrm++] = 0;
+                        }
+                        foreach (string w in s.Split(' '))
+                        {
+                            if (w.Length > 0)
+                            {
+                                currFrm.data[nfwfrm++] = Convert.ToByte(w, 16);
+                            }
                         }
                     }
+                    lineCnt++;
                 }
-                lineCnt++;
             }
-            file.Close();
+            finally
+            {
+                file.Close();
+            }
             System.Guid g = Guid.NewGuid();
             Random r = new Random(g.GetHashCode());
 
