@@ -706,15 +706,12 @@ namespace WindowsFormsApplication1
             FORMPOS.TopHeight = this.Height; //max + Menu + title + status
             this.Text = "Torque Tool " + string.Format("V{0:0.00}", 2.1);
             // If no database file exists after the attempt, the window closes.
-            do
+            CMM.histDB = defaultMDBFile(0);
+            if (!File.Exists(CMM.histDB))
             {
-                CMM.histDB = defaultMDBFile(0);
-                if (!File.Exists(CMM.histDB))
-                {
-                    this.Close();
-                    return;
-                }
-            } while (!File.Exists(CMM.histDB));
+                this.Close();
+                return;
+            }
             scanDevices();
 
             // buttonMask bits 2, 4, 8, 16 and 32 each keep one tool button. A hidden button's
