@@ -258,7 +258,7 @@ namespace WindowsFormsApplication1
             this.btnFWGEN.TabIndex = 22;
             this.btnFWGEN.Text = "FWGEN";
             this.btnFWGEN.UseVisualStyleBackColor = true;
-            this.btnFWGEN.Click += new System.EventHandler(this.btnFWUPG_Click);
+            this.btnFWGEN.Click += new System.EventHandler(this.btnFWGEN_Click);
             // 
             // btnReadBattery
             // 

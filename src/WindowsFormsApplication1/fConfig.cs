@@ -957,7 +957,7 @@ namespace WindowsFormsApplication1
             }
             sw.Close();
         }
-        private void btnFWUPG_Click(object sender, EventArgs e)
+        private void btnFWGEN_Click(object sender, EventArgs e)
         {
             OpenFileDialog objSave = new OpenFileDialog();
             objSave.Title = "Please Choose ti_txt File";

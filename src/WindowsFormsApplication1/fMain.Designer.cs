@@ -255,7 +255,7 @@ namespace WindowsFormsApplication1
             this.tsbFWUpg.Size = new System.Drawing.Size(121, 107);
             this.tsbFWUpg.Text = "FW Upgrade";
             this.tsbFWUpg.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            this.tsbFWUpg.Click += new System.EventHandler(this.toolStripButton1_Click);
+            this.tsbFWUpg.Click += new System.EventHandler(this.tsbFWUpg_Click);
             // 
             // spMain
             // 

@@ -25,9 +25,9 @@ namespace WindowsFormsApplication1
         public BlockingCollection<xWrenchRec> bQueue;
         public int buttonMask;
 
-        public fMain(int tabPages)
+        public fMain(int buttonMask)
         {
-            buttonMask = tabPages;
+            this.buttonMask = buttonMask;
             InitializeComponent();
         }
 
@@ -830,7 +830,7 @@ namespace WindowsFormsApplication1
             tsbScan.Enabled = true;
         }
 
-        private void toolStripButton1_Click(object sender, EventArgs e)
+        private void tsbFWUpg_Click(object sender, EventArgs e)
         {
             RCVREC cDev = getFirstDevice();
             fFWupg fwUpgF = new fFWupg(ref cDev);

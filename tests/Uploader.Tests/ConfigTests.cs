@@ -209,7 +209,7 @@ namespace Uploader.Tests
             string txt = Path.Combine(Ui.Home, "gen.txt");
             File.WriteAllText(txt, "@4400\n31 40 00 44 B2 40 80 5A\n5C 01\n@FFFE\n00 44\nq\n");
             fConfig cfg = new fConfig(null);
-            Ui.Answering(() => Ui.Click(cfg, "btnFWUPG_Click"), txt);
+            Ui.Answering(() => Ui.Click(cfg, "btnFWGEN_Click"), txt);
             string[] lines = File.ReadAllLines(Path.ChangeExtension(txt, "fw"));
             List<byte[]> frames = new List<byte[]>();
             foreach (string l in lines)

@@ -21,7 +21,7 @@ namespace Uploader.Tests
             File.WriteAllText(txt, "@4400\n31 40 00 44 B2 40 80 5A 5C 01 3F 40 00 00 0F 93\n"
                 + "08 24 92 42 00 02 20 01 2F 83 9F 4F 06 46 00 02\n3E 40 00 00 0F 93\n@FFFE\n00 44\nq\n");
             fConfig cfg = new fConfig(null);
-            Ui.Answering(() => Ui.Click(cfg, "btnFWUPG_Click"), txt);
+            Ui.Answering(() => Ui.Click(cfg, "btnFWGEN_Click"), txt);
             using (Wrench w = new Wrench(50 + mcu, 50 + mcu, mcu, "0100", flash))
             {
                 RCVREC dev = w.Dev;
