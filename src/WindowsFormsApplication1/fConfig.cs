@@ -42,11 +42,11 @@ namespace WindowsFormsApplication1
             int idx = 2;
             if (accType == 0)
             {
-                cmd[idx++] = 0x82; // fix parameters
+                cmd[idx++] = COMMON.CMD.FIXACCESS; // fix parameters
             }
             else
             {
-                cmd[idx++] = 0x83; // var parameters
+                cmd[idx++] = COMMON.CMD.VARACCESS; // var parameters
             }
             if (data != null)
             {
@@ -445,10 +445,10 @@ namespace WindowsFormsApplication1
                 gbRoot.Text = string.Format("Device ID:{0} ({1})", myDev.id, myDev.portName);
                 byte[] cmd = new byte[8];
                 byte cmdLen = 6;
-                cmd[0] = 0xa5;
+                cmd[0] = COMMON.CMD.START;
                 cmd[1] = cmdLen;
                 // Command 0xf0 is sent once when the form opens. Its reply is not checked.
-                cmd[2] = 0xf0;
+                cmd[2] = COMMON.CMD.DISCOVERY;
                 COMMON.URTR.runCmd(cmd, ref myDev);
             }
             else
@@ -747,10 +747,10 @@ namespace WindowsFormsApplication1
         {
             byte[] cmd = new byte[8];
             byte cmdLen = 6;
-            cmd[0] = 0xa5;
+            cmd[0] = COMMON.CMD.START;
             cmd[1] = cmdLen;
-            cmd[2] = 0x81;
-            cmd[3] = 0x81;
+            cmd[2] = COMMON.CMD.ENGINEER;
+            cmd[3] = COMMON.ENG.ENTER;
             COMMON.URTR.runCmdEx(cmd, ref myDev);
         }
         private ushort calcCRC16(ushort crc, byte[] data, int off, int len)

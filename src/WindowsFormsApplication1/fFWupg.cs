@@ -448,7 +448,7 @@ namespace WindowsFormsApplication1
         private void upgradeFirmware()
         {
             // Command sent to the device to read its state before upgrading.
-            byte[] sn = new byte[] { 0xA5, 0x06, 0x81, 0xFF, 0x00, 0x00 };
+            byte[] sn = new byte[] { CMD.START, 0x06, CMD.ENGINEER, ENG.FWUPG, 0x00, 0x00 };
 
             OpenFileDialog ofd = new OpenFileDialog();
             ofd.Title = "Please Choose FW File";
@@ -463,7 +463,7 @@ namespace WindowsFormsApplication1
                     // only when the reply's third byte is 0x81. The STM32F429 path runs only when
                     // there is no such reply.
                     byte[] ret = URTR.runCmdEx(sn, ref xDev);
-                    if (ret != null && ret[2] == 0x81)
+                    if (ret != null && ret[2] == CMD.ENGINEER)
                     {
                         if (xDev.pMCU == (int)INTER_CPU.MSP430)
                             fw430Upg(ofd.FileName, xDev.portName);

@@ -57,9 +57,9 @@ namespace WindowsFormsApplication1
             byte[] arST = new byte[16];
 
             seqNo = 0;
-            arST[seqNo++] = 0xA5; //prelude
+            arST[seqNo++] = CMD.START; //prelude
             arST[seqNo++] = 0; //length
-            arST[seqNo++] = 0xF2; //time command
+            arST[seqNo++] = CMD.SYSCFG; //time command
             arST[seqNo++] = 0x81; //set time and date
             DateTime dt = DateTime.Now;
             byte Sec, Min, Hour, Day, Month, Year;
@@ -121,7 +121,7 @@ namespace WindowsFormsApplication1
             }
             // Byte 1 is the frame length as the device sent it, and the CRC is checked over that
             // length minus the two CRC bytes. Byte 3 must be zero for the reply to count.
-            if ((tlen > 3) && (rcvBuf[0] == 0xA5) && (rcvBuf[2] == 0xF0) && URTR.calcCRC(rcvBuf, 0, rcvBuf[1] - 2, false) && (rcvBuf[3] == 0))
+            if ((tlen > 3) && (rcvBuf[0] == CMD.START) && (rcvBuf[2] == CMD.DISCOVERY) && URTR.calcCRC(rcvBuf, 0, rcvBuf[1] - 2, false) && (rcvBuf[3] == 0))
             {
                 // got respone
                 int nID = (int)(rcvBuf[5] + (rcvBuf[6] << 8));
@@ -175,7 +175,7 @@ namespace WindowsFormsApplication1
         {
             byte seqNo = 6;
             // Six-byte query with length 6 in byte 1; the CRC covers the first 4 bytes.
-            byte[] arST = { 0xA5, 6, 0xF0, 0, 0, 0 };
+            byte[] arST = { CMD.START, 6, CMD.DISCOVERY, 0, 0, 0 };
             URTR.calcCRC(arST, 0, seqNo - 2, true);
             if (obj is RCVREC)
             {
@@ -459,12 +459,12 @@ namespace WindowsFormsApplication1
                     using (SQLiteCommand dCmd = new SQLiteCommand(sql, dConn))
                     {
                         dCmd.CommandType = CommandType.Text;
-                        dCmd.Parameters.Add(new SQLiteParameter("@Name", "Uploader"));
+                        dCmd.Parameters.Add(new SQLiteParameter("@Name", APP.appName));
                         // The application and database version values written here are 210,
                         // matching the torqueV210 table name.
-                        dCmd.Parameters.Add(new SQLiteParameter("@AppVer", 210));
-                        dCmd.Parameters.Add(new SQLiteParameter("@Build", 50));
-                        dCmd.Parameters.Add(new SQLiteParameter("@DBVer", 210));
+                        dCmd.Parameters.Add(new SQLiteParameter("@AppVer", APP.appVer));
+                        dCmd.Parameters.Add(new SQLiteParameter("@Build", APP.buildNo));
+                        dCmd.Parameters.Add(new SQLiteParameter("@DBVer", APP.dbVer));
                         dCmd.ExecuteNonQuery();
                     }
                 }
