@@ -172,7 +172,7 @@ namespace COMMON
             // and would throw.
             String[] strUnit = {"N.m","in.lb","ft.lb","kg.cm", "Unknow unit" };
             if (unit < 4)
-                return strUnit[(int)unit];
+                return strUnit[unit];
             else
                 return strUnit[4];
         }
@@ -260,7 +260,7 @@ namespace COMMON
             // specially by the packet decoder.
             String[] modeStr={ "Peak","Track","1st Peak","Angle","One Step", "QC"};
             if (mode < 6 )
-                return modeStr[(int)mode];
+                return modeStr[mode];
             else
                 return "unKnown";
         }

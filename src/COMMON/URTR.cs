@@ -44,7 +44,7 @@ namespace COMMON
 
             tmp = (byte)(tmp ^ (byte)(crc & 0xFF));
             tmp = (byte)(tmp ^ (byte)(tmp << 4));
-            UInt16 r16Tmp = (ushort)tmp;
+            UInt16 r16Tmp = tmp;
             return (UInt16)(((r16Tmp << 8) | (crc >> 8)) ^ (r16Tmp >> 4) ^ (r16Tmp << 3));
         }
 
@@ -614,7 +614,7 @@ namespace COMMON
             gch.Free();
 
             // A packet is rejected when the command or the length is wrong.
-            if (wPkt.command != (byte)CMD.DRAIN_UPLOAD || wPkt.length != 24)
+            if (wPkt.command != CMD.DRAIN_UPLOAD || wPkt.length != 24)
             {
                 if (wPkt.length > 0)
                 {

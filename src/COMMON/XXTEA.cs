@@ -148,7 +148,7 @@ namespace COMMON
             {
                 // Byte i goes into word i/4 at bit offset 8*(i%4), which makes the packing
                 // little-endian.
-                Result[(int)i >> 2] |= (UInt32)Data[i] << ((i & 3) << 3);
+                Result[i >> 2] |= (UInt32)Data[i] << ((i & 3) << 3);
             }
             return Result;
         }
@@ -169,7 +169,7 @@ namespace COMMON
 
             for (int i = 0; i < n; i++)
             {
-                Result[i] = (Byte)(Data[(int)i >> 2] >> ((i & 3) << 3));
+                Result[i] = (Byte)(Data[i >> 2] >> ((i & 3) << 3));
             }
             return Result;
         }

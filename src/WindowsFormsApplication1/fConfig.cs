@@ -31,8 +31,7 @@ namespace WindowsFormsApplication1
         {
             // The frame is 8 bytes plus the write data: bytes 0-1 are the header, then area,
             // length, a 2-byte address, the data, and 2 trailing bytes.
-            int nLen = 0;
-            nLen = 8;
+            int nLen = 8;
             if (data != null)
             {
                 nLen += data.Length;
@@ -444,9 +443,8 @@ namespace WindowsFormsApplication1
             {
                 gbRoot.Text = string.Format("Device ID:{0} ({1})", myDev.id, myDev.portName);
                 byte[] cmd = new byte[8];
-                byte cmdLen = 6;
                 cmd[0] = COMMON.CMD.START;
-                cmd[1] = cmdLen;
+                cmd[1] = 6;
                 // Command 0xf0 is sent once when the form opens. Its reply is not checked.
                 cmd[2] = COMMON.CMD.DISCOVERY;
                 COMMON.URTR.runCmd(cmd, ref myDev);
@@ -602,8 +600,7 @@ namespace WindowsFormsApplication1
             if (objSave.ShowDialog() == DialogResult.OK)
             {
                 string sFilePath = objSave.FileName;
-                List<byte[]> listData;
-                listData = torxLoadHex(sFilePath);
+                List<byte[]> listData = torxLoadHex(sFilePath);
                 // The version at bytes 10-11 of the first image chooses the tables before either
                 // grid is drawn.
                 PAVer = (ushort)(listData[0][10] + (listData[0][11] << 8));
@@ -746,9 +743,8 @@ namespace WindowsFormsApplication1
         private void btnSetEngineer_Click(object sender, EventArgs e)
         {
             byte[] cmd = new byte[8];
-            byte cmdLen = 6;
             cmd[0] = COMMON.CMD.START;
-            cmd[1] = cmdLen;
+            cmd[1] = 6;
             cmd[2] = COMMON.CMD.ENGINEER;
             cmd[3] = COMMON.ENG.ENTER;
             COMMON.URTR.runCmdEx(cmd, ref myDev);

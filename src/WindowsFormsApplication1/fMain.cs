@@ -124,7 +124,7 @@ namespace WindowsFormsApplication1
             if ((tlen > 3) && (rcvBuf[0] == CMD.START) && (rcvBuf[2] == CMD.DISCOVERY) && URTR.calcCRC(rcvBuf, 0, rcvBuf[1] - 2, false) && (rcvBuf[3] == 0))
             {
                 // got respone
-                int nID = (int)(rcvBuf[5] + (rcvBuf[6] << 8));
+                int nID = rcvBuf[5] + (rcvBuf[6] << 8);
                 RCVREC devInfo = new RCVREC();
                 devInfo.baud = sp.BaudRate;
                 devInfo.portName = sp.PortName;
@@ -133,12 +133,12 @@ namespace WindowsFormsApplication1
                 // (length 14 or more); shorter replies leave them zero.
                 if (rcvBuf[1] >= 12)
                 {
-                    devInfo.pType = (int)(rcvBuf[7] + (rcvBuf[8] << 8));
-                    devInfo.pModel = (int)(rcvBuf[9] + (rcvBuf[10] << 8));
+                    devInfo.pType = rcvBuf[7] + (rcvBuf[8] << 8);
+                    devInfo.pModel = rcvBuf[9] + (rcvBuf[10] << 8);
                     devInfo.pMCU = 0;
                     if (rcvBuf[1] >= 14)
                     {
-                        devInfo.pMCU = (int)(rcvBuf[11] + (rcvBuf[12] << 8));
+                        devInfo.pMCU = rcvBuf[11] + (rcvBuf[12] << 8);
                     }
                 }
                 else
@@ -497,7 +497,7 @@ namespace WindowsFormsApplication1
 
             // Registry.GetValue returns null when the key is missing and "NotSet" when the value
             // is missing; either way File.Exists fails and the other branch runs.
-            string regDBFile = (string)Registry.GetValue(regKey, regFile, "NotSet") as string;
+            string regDBFile = (string)Registry.GetValue(regKey, regFile, "NotSet");
 
             if (action == 0) // no action, try auto
             {
@@ -549,7 +549,7 @@ namespace WindowsFormsApplication1
 
                 if (dlg.ShowDialog() == DialogResult.OK && dlg.FileName != null)
                 {
-                    bool bCreate = true; ;
+                    bool bCreate = true;
                     mdbFile = dlg.FileName;
 
                     if (File.Exists(dlg.FileName)) // existed
@@ -624,7 +624,7 @@ namespace WindowsFormsApplication1
             string regKey = @"HKEY_CURRENT_USER\Uploader";
             string regFile = "DBFile";
 
-            string regDBFile = (string)Registry.GetValue(regKey, regFile, "NotSet") as string;
+            string regDBFile = (string)Registry.GetValue(regKey, regFile, "NotSet");
 
             if (mdbFile == null)
             {
