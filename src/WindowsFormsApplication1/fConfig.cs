@@ -742,12 +742,7 @@ namespace WindowsFormsApplication1
 
         private void btnSetEngineer_Click(object sender, EventArgs e)
         {
-            byte[] cmd = new byte[8];
-            cmd[0] = COMMON.CMD.START;
-            cmd[1] = 6;
-            cmd[2] = COMMON.CMD.ENGINEER;
-            cmd[3] = COMMON.ENG.ENTER;
-            COMMON.URTR.runCmdEx(cmd, ref myDev);
+            engCmd(myDev, COMMON.ENG.ENTER);
         }
         private ushort calcCRC16(ushort crc, byte[] data, int off, int len)
         {
